@@ -20,6 +20,10 @@ namespace VideoBar
             this.MouseLeftButtonDown += (sender, e) => { this.DragMove(); };
 
             lsbLSB.Visibility = Visibility.Collapsed;
+
+            データベース操作 db = new データベース操作();
+            db.データベースフォルダの作成();
+            db.テーブルの作成();
         }
 
         private void BtnSearch_Click(object sender, RoutedEventArgs e)

@@ -155,6 +155,11 @@ tReserve2          TEXT)";
             string folder = db_folder_GP;
             string filePath = db_file_GP;
 
+            if (Directory.Exists(folder) == false)
+            {
+                Directory.CreateDirectory(folder);
+            }
+
             // Has no IF NOT EXISTS clause. On an existing file the create throws, and the catch
             // below is what makes a second run a no-op.
             string createTable = "create table TblSettings (Volume INTEGER,Background INTEGER);";
@@ -186,6 +191,11 @@ tReserve2          TEXT)";
         {
             string folder = db_folder_GP;
             string filePath = db_file_GP;
+
+            if (Directory.Exists(folder) == false)
+            {
+                Directory.CreateDirectory(folder);
+            }
 
             // Path is the primary key, so TblResume holds at most one row per file path.
             string createTable = "create table TblResume (Path TEXT PRIMARY KEY,Position REAL,A REAL,B REAL);";
