@@ -49,14 +49,17 @@ namespace VideoBar.Tests
         [Fact]
         public void Settings_keep_the_last_save_skip_initialisation_and_look_up_hearts_and_memos()
         {
-            new 全てのテーブルの作成();
+            File.Delete(Db);
             var db = new DB操作();
             db.DBテーブル作成();
+            Assert.Equal(50, db.GetDB各項目().Volume);
             db.DB登録(false, 30, 2);
             db.DB登録(true, 99, 9);
             var settings = db.GetDB各項目();
             Assert.Equal((30, 2), (settings.Volume, settings.Background));
+            Assert.Equal((0, ""), (db.ハートの数("/s/a.mp4"), db.メモの内容("/s/a.mp4")));
 
+            new 全てのテーブルの作成();
             new フォトズテーブル().アイテムの追加(new フォトズテーブル { S_Path = "/s/a.mp4", I_Heart = 1 });
             new キーワードテーブル().キーワードの追加("/s/a.mp4", "a", "海 山");
             Assert.Equal((1, "海 山"), (db.ハートの数("/s/a.mp4"), db.メモの内容("/s/a.mp4")));
