@@ -195,16 +195,20 @@ namespace VideoBar.Models
                 using (SQLiteCommand cmd = connection.CreateCommand())
                 {
                     //items_tableを読むんでプレイリスト名で絞る
+                    // Before フォトズテーブルの作成 has run there is no items table, ExecuteReader
+                    // throws, and the list comes back empty.
+                    SQLiteDataReader rd;
                     try
                     {
                         cmd.CommandText = " select * from " + items_table + " where t_P_Name = @name order by i_Order ;";
                         // A null name is searched as "", matching rows inserted with a null リスト名,
                         // which are also stored as "".
                         cmd.Parameters.AddWithValue("@name", h_プレイリスト名 ?? "");
+                        rd = cmd.ExecuteReader();
                     }
                     catch { return new List<フォトズテーブル>(); }
 
-                    using (SQLiteDataReader reader = cmd.ExecuteReader())
+                    using (SQLiteDataReader reader = rd)
                     {
                         while (reader.Read())
                         {

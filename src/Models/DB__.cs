@@ -131,9 +131,8 @@ namespace VideoBar.Models
     {
       string db_file = db_file_GP;
 
-      // The date-time text is placed in the statement as it stands, without quotes or parameters,
-      // so the caller must pass text that is valid SQL at that position.
-      string strSqlx = "UPDATE TblPhotos  SET iTargetDB = " + iTargetDB.ToString() + " WHERE tRegisterDateTime = " + s_RegisterDateTime + " ORDER BY iOrder;";
+      // The date-time text is passed as a parameter, so any registration text matches as it stands.
+      string strSqlx = "UPDATE TblPhotos  SET iTargetDB = " + iTargetDB.ToString() + " WHERE tRegisterDateTime = @registerDateTime;";
 
       #region
 
@@ -152,6 +151,7 @@ namespace VideoBar.Models
           try
           {
             cmd.CommandText = strSqlx;
+            cmd.Parameters.AddWithValue("@registerDateTime", s_RegisterDateTime);
             cmd.ExecuteNonQuery();
           }
           catch

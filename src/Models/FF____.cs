@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 
 namespace VideoBar.Models
@@ -68,6 +69,9 @@ namespace VideoBar.Models
 
         //FFmpegの起動
         p.Start();
+        // The error stream is drained in the background, so a long stream report cannot fill its
+        // pipe and stall ffprobe before it writes the duration.
+        p.BeginErrorReadLine();
 
         byte[] msg = ReadBinaryData(p.StandardOutput.BaseStream);
         // ↑ p.StandardOutputを使用するとｿﾌﾄ起動時にｸﾞﾁｬと・・・崩れた文字が出ることがある・・・
@@ -86,12 +90,12 @@ namespace VideoBar.Models
           sss = "";
         }
 
-        // When Cut finds no duration it returns "0", so the parsed length is 0; a value such as
-        // "N/A" makes Parse throw, and -1 is returned.
-        dur = double.Parse(Cut(sss));
-
         p.Dispose();
         p = null;
+
+        // When Cut finds no duration it returns "0", so the parsed length is 0; a value such as
+        // "N/A" makes Parse throw, and -1 is returned. ffprobe always writes a decimal point.
+        dur = double.Parse(Cut(sss), CultureInfo.InvariantCulture);
       }
       catch
       {

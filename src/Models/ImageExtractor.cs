@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
@@ -20,7 +21,7 @@ namespace VideoBar.Models
       // -vf scale=-1:180と、縦の絶対サイズを設定して、
       // 横は-1と、アスペクト比を維持さる設定
       // 縦サイズ固定で可変長さの画像となります。
-      string arg = string.Format("-y -ss {0} -i \"{1}\" -vf scale=-1:180 -vframes 1 -f image2 pipe:1",
+      string arg = string.Format(CultureInfo.InvariantCulture, "-y -ss {0} -i \"{1}\" -vf scale=-1:180 -vframes 1 -f image2 pipe:1",
         extractTime.TotalSeconds, inputMoviePath);
 
       using(var p = new System.Diagnostics.Process())
@@ -49,7 +50,7 @@ namespace VideoBar.Models
     /// </summary>
     public Image ExtractImageByPipeFull(string inputMoviePath, TimeSpan extractTime)
     {
-      string arg = string.Format("-y -ss {0} -i \"{1}\" -vframes 1 -f image2 pipe:1",
+      string arg = string.Format(CultureInfo.InvariantCulture, "-y -ss {0} -i \"{1}\" -vframes 1 -f image2 pipe:1",
         extractTime.TotalSeconds, inputMoviePath);
 
       using(var p = new System.Diagnostics.Process())
@@ -77,7 +78,7 @@ namespace VideoBar.Models
       // -vf scale=-1:90と、縦の絶対サイズを設定して、
       // 横は-1と、アスペクト比を維持さる設定
       // 縦サイズ固定で可変長さの画像となります。
-      string arg = string.Format("-y -ss {0} -i \"{1}\" -vf scale=-1:90 -vframes 1 -f image2 pipe:1",
+      string arg = string.Format(CultureInfo.InvariantCulture, "-y -ss {0} -i \"{1}\" -vf scale=-1:90 -vframes 1 -f image2 pipe:1",
         extractTime.TotalSeconds, inputMoviePath);
 
       using(var p = new System.Diagnostics.Process())
@@ -101,7 +102,7 @@ namespace VideoBar.Models
 
     public void ExtractImage2LocalStorage(string inputMoviePath, string outputImagePath, TimeSpan extractTime)
     {
-      string arg = string.Format("-y -ss {0} -i \"{1}\" -vframes 1 -f image2 \"{2}\"",
+      string arg = string.Format(CultureInfo.InvariantCulture, "-y -ss {0} -i \"{1}\" -vframes 1 -f image2 \"{2}\"",
         extractTime.TotalSeconds, inputMoviePath, outputImagePath);
 
       using(var p = new System.Diagnostics.Process())
@@ -138,7 +139,7 @@ namespace VideoBar.Models
                            // File names are zero-padded to four digits, such as 0003.jpeg, so they
                            // sort in frame order.
                            string outputPath = Path.Combine(outputImageDir, string.Format("{0:D4}.jpeg", x.No));
-                           string arg = string.Format("-y -ss {0} -i \"{1}\" -vframes 1 -f image2 \"{2}\"",
+                           string arg = string.Format(CultureInfo.InvariantCulture, "-y -ss {0} -i \"{1}\" -vframes 1 -f image2 \"{2}\"",
                              x.SeekSec, inputMoviePath, outputPath);
 
                            using(var p = new System.Diagnostics.Process())
@@ -171,30 +172,34 @@ namespace VideoBar.Models
         from x in seekSeconds.AsParallel().AsOrdered()
         select Task.Run(() =>
         {
-          string arg = string.Format("-loglevel error -ss {0} -i \"{1}\" -vframes 1 -f image2 pipe:1",
+          string arg = string.Format(CultureInfo.InvariantCulture, "-loglevel error -ss {0} -i \"{1}\" -vframes 1 -f image2 pipe:1",
             x.SeekSec, inputMoviePath);
 
-          var p = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(FfmpegPath, arg)
+          using(var p = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(FfmpegPath, arg)
           {
             CreateNoWindow = true,
             UseShellExecute = false,
             RedirectStandardOutput = true,
             RedirectStandardError = false
-          });
-          var img = Image.FromStream(p.StandardOutput.BaseStream);
-          p.WaitForExit();
+          }))
+          {
+            var img = Image.FromStream(p.StandardOutput.BaseStream);
+            p.WaitForExit();
 
-          return img;
+            return img;
+          }
         }));
     }
 
     public void ExtractImagesByOptionR(string inputMoviePath, string outputImageDir, TimeSpan interval)
     {
       // ffmpeg -i 0008.mp4 -r 1 -f image2 SSS_%04d.jpeg
+      // The rate, like every seek time here, is written with a decimal point whatever the
+      // current culture, as ffmpeg reads it.
       double fps = 1.0 / interval.TotalSeconds;
 
       // The folder text is used as a plain prefix, so it needs its own trailing separator.
-      string arg = String.Format("-y -i \"{0}\" -r {1} -f image2 \"{2}%04d.jpg\"",
+      string arg = String.Format(CultureInfo.InvariantCulture, "-y -i \"{0}\" -r {1} -f image2 \"{2}%04d.jpg\"",
         inputMoviePath, fps, outputImageDir);
 
       using(var p = new System.Diagnostics.Process())

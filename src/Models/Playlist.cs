@@ -141,6 +141,13 @@ namespace VideoBar.Models
           col.B = 128;
           break;
 
+        case "Green":
+          col.A = 255;
+          col.R = 0;
+          col.G = 255;
+          col.B = 0;
+          break;
+
         case "Magenta":
           col.A = 255;
           col.R = 255;

@@ -53,12 +53,13 @@ namespace VideoBar.Models
 
         /// <summary>
         /// The extracted frame is re-encoded as BMP into memory so WPF can decode it. OnLoad copies
-        /// the pixels before the stream is disposed, and Freeze lets the frame be used off the
-        /// creating thread.
+        /// the pixels before the stream and both GDI bitmaps are disposed, and Freeze lets the frame
+        /// be used off the creating thread.
         /// </summary>
         public BitmapFrame MakeSourceImage(string 入力ファイル名, TimeSpan 開始秒数)
         {
-            Bitmap bmp = new Bitmap(new ImageExtractor().ExtractImageByPipe(入力ファイル名, 開始秒数));
+            using (Image img = new ImageExtractor().ExtractImageByPipe(入力ファイル名, 開始秒数))
+            using (Bitmap bmp = new Bitmap(img))
             using (Stream st = new MemoryStream())
             {
                 bmp.Save(st, ImageFormat.Bmp);
@@ -74,7 +75,8 @@ namespace VideoBar.Models
         /// </summary>
         public BitmapFrame MakeSourceImageFull(string 入力ファイル名, TimeSpan 開始秒数)
         {
-            Bitmap bmp = new Bitmap(new ImageExtractor().ExtractImageByPipeFull(入力ファイル名, 開始秒数));
+            using (Image img = new ImageExtractor().ExtractImageByPipeFull(入力ファイル名, 開始秒数))
+            using (Bitmap bmp = new Bitmap(img))
             using (Stream st = new MemoryStream())
             {
                 bmp.Save(st, ImageFormat.Bmp);
@@ -90,7 +92,8 @@ namespace VideoBar.Models
         /// </summary>
         public BitmapFrame MakeSourceImageSmall(string 入力ファイル名, TimeSpan 開始秒数)
         {
-            Bitmap bmp = new Bitmap(new ImageExtractor().ExtractImageByPipeSmall(入力ファイル名, 開始秒数));
+            using (Image img = new ImageExtractor().ExtractImageByPipeSmall(入力ファイル名, 開始秒数))
+            using (Bitmap bmp = new Bitmap(img))
             using (Stream st = new MemoryStream())
             {
                 bmp.Save(st, ImageFormat.Bmp);

@@ -330,6 +330,12 @@ namespace VideoBar.Models
 
         private void 再生情報テーブルの作成()
         {
+            // Creates the GreatPlayer folder if needed before the database file is opened.
+            if (!Directory.Exists(db_folder_GP))
+            {
+                Directory.CreateDirectory(db_folder_GP);
+            }
+
             using (var cnn = new SQLiteConnection("Data Source=" + db_file_GP))
             using (var cmd = cnn.CreateCommand())
             {
@@ -337,12 +343,6 @@ namespace VideoBar.Models
                 if ((Is_table(db_file_GP, テーブル名)))
                 {
                     cnn.Close(); return;
-                }
-
-                // Creates the GreatPlayer folder if needed before the table is written.
-                if (!Directory.Exists(db_folder_GP))
-                {
-                    Directory.CreateDirectory(db_folder_GP);
                 }
 
                 cmd.CommandText = @"create table TblPlayInfo (iTargetDB          INTEGER,

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Globalization;
 using System.Linq;
 
 using System.Data.SQLite;
@@ -394,18 +395,17 @@ namespace VideoBar.Models
         #region --- 補助的な機能 ---
 
         /// <summary>
-        /// Each helper reads a column through ToString and then parses it. A NULL column becomes an
-        /// empty string, which int.Parse and double.Parse reject, so every numeric column must hold
-        /// a value.
+        /// Each helper reads a column and converts it. A NULL column makes the number readers throw,
+        /// so every numeric column must hold a value. Real numbers are read without the culture,
+        /// since the TEXT columns hold them with a decimal point.
         /// </summary>
-        private double 実数(SQLiteDataReader x, int num) { return double.Parse(x[num].ToString()); }
+        private double 実数(SQLiteDataReader x, int num) { return Convert.ToDouble(x[num], CultureInfo.InvariantCulture); }
         private int 整数(SQLiteDataReader x, int num) { return int.Parse(x[num].ToString()); }
         private string 文字(SQLiteDataReader x, int num) { return x[num].ToString(); }
         /// <summary>
-        /// Writes the value with double.ToString, so the text that goes into the SQL follows the
-        /// current culture's number format.
+        /// Writes the value with a decimal point whatever the current culture, as SQL needs.
         /// </summary>
-        private string DB実数カンマ(double 文字列) { return 文字列.ToString() + ","; }
+        private string DB実数カンマ(double 文字列) { return 文字列.ToString(CultureInfo.InvariantCulture) + ","; }
         private string DB整数カンマ(int 文字列) { return 文字列.ToString() + ","; }
         /// <summary>
         /// Wraps text in double quotes and doubles any quote inside it. For example, a"b becomes
@@ -1164,6 +1164,12 @@ namespace VideoBar.Models
                     cls.G = 128;
                     cls.B = 128;
                     break;
+                case "Green":
+                    cls.A = 255;
+                    cls.R = 0;
+                    cls.G = 255;
+                    cls.B = 0;
+                    break;
                 case "Magenta":
                     cls.A = 255;
                     cls.R = 255;
@@ -1710,7 +1716,7 @@ namespace VideoBar.Models
                             string str登録日時 = 文字(reader, 1);
 
                             //古い書式 3文字目がstr
-                            if (str登録日時.Substring(0, 3) == "str")
+                            if (str登録日時.StartsWith("str"))
                             {
                                 // Old form: "str", then YYYYMMDD, one separator character, hhmmss,
                                 // one separator character, then milliseconds. For example,
@@ -1723,7 +1729,7 @@ namespace VideoBar.Models
                             }
 
                             //新しい書式 5文字目が/
-                            if (str登録日時.Substring(4, 1) == "/")
+                            if (str登録日時.Length > 4 && str登録日時.Substring(4, 1) == "/")
                             {
                                 // New form: "YYYY/MM/DD hh/mm/ss.fff". For example, "2019/04/05
                                 // 12/34/56.78" becomes "2019-04-05 12:34:56.078". Because the

@@ -622,26 +622,10 @@ namespace VideoBar.Models
 						command.CommandText = $"delete from {custom_order_table} where MyFolderID = '{マイフォルダID.Replace( "'", "''" )}';";
 						command.ExecuteNonQuery();
 
-						// The delete is committed on its own connection before any insert runs, so
-						// if an insert below fails, the playlist stays empty instead of returning
-						// to its old rows.
-						transaction.Commit();
-
-					}
-					connection.Close();
-				}
-			}
-
-			// OrderNumber starts at 1 and goes up by one per grid row, so three rows are stored as
-			// 1, 2 and 3 in grid order.
-			using ( SQLiteConnection connection = new SQLiteConnection( "Data Source=" + db_file ) )
-			{
-				connection.Open();
-
-				using ( SQLiteTransaction transaction = connection.BeginTransaction() )
-				{
-					using ( SQLiteCommand command = connection.CreateCommand() )
-					{
+						// The delete and the inserts share one transaction, so if an insert below
+						// fails, the playlist keeps its old rows. OrderNumber starts at 1 and goes
+						// up by one per grid row, so three rows are stored as 1, 2 and 3 in grid
+						// order.
 
 						// long is used for the counter, but the readers parse OrderNumber with
 						// Int32.Parse, so values above int range would fail on read.
@@ -697,23 +681,6 @@ namespace VideoBar.Models
 						command.CommandText = $"delete from {keyword_order_table} where KeywordFolder = '{キーワード.Replace( "'", "''" )}';";
 						command.ExecuteNonQuery();
 
-						transaction.Commit();
-
-					}
-					connection.Close();
-				}
-			}
-
-
-			using ( SQLiteConnection connection = new SQLiteConnection( "Data Source=" + db_file ) )
-			{
-				connection.Open();
-
-				using ( SQLiteTransaction transaction = connection.BeginTransaction() )
-				{
-					using ( SQLiteCommand command = connection.CreateCommand() )
-					{
-
 						long ラス順位 = 1;
 
 						foreach ( 一行の要素 item in myData )
@@ -761,23 +728,6 @@ namespace VideoBar.Models
 						//削除
 						command.CommandText = $"delete from {folder_order_table} where ParentFolder = '{親フォルダのパス.Replace( "'", "''" )}';";
 						command.ExecuteNonQuery();
-
-						transaction.Commit();
-
-					}
-					connection.Close();
-				}
-			}
-
-
-			using ( SQLiteConnection connection = new SQLiteConnection( "Data Source=" + db_file ) )
-			{
-				connection.Open();
-
-				using ( SQLiteTransaction transaction = connection.BeginTransaction() )
-				{
-					using ( SQLiteCommand command = connection.CreateCommand() )
-					{
 
 						long ラス順位 = 1;
 

@@ -4,6 +4,7 @@ namespace VideoBar.Models
 	using System;
 	using System.Collections.Generic;
 	using System.Data.SQLite;
+	using System.Globalization;
 	using System.Windows.Media;
 	using System.Windows.Media.Imaging;
 	using static System.Environment;
@@ -32,7 +33,7 @@ namespace VideoBar.Models
 		string 文字(SQLiteDataReader x, int num) { return x[num].ToString(); }
 
 		// 書き込み用(つまり SQL 文)
-		string DB実数カンマ(double 文字列) { return 文字列.ToString() + ","; }
+		string DB実数カンマ(double 文字列) { return 文字列.ToString(CultureInfo.InvariantCulture) + ","; }
 		string DB整数カンマ(int 文字列) { return 文字列.ToString() + ","; }
 		/// <summary>
 		/// Null becomes an empty string, and single quotes are doubled so the text stays one SQL
@@ -749,17 +750,19 @@ namespace VideoBar.Models
 			// path at 2, alias at 3, ARGB at 4-7, heart at 8 and order at 9.
 			using ( SQLiteConnection cn = new SQLiteConnection ("Data Source=" + db_fileOld) )
 			using ( SQLiteCommand command = cn.CreateCommand () ) {
-				cn.Open ();
-				// The try only covers building the command. An error from the missing legacy file
-				// or table is raised by ExecuteReader, outside this catch.
+				SQLiteDataReader rd;
+				// A missing legacy folder, file or table makes Open or ExecuteReader throw here, and
+				// the list comes back empty.
 				try {
+					cn.Open ();
 					command.CommandText = " select * from " + items_table + " where t_P_Name = @name order by i_Order ;";
 					command.Parameters.AddWithValue ( "@name", h_プレイリスト名 );
+					rd = command.ExecuteReader ();
 				}
 				catch ( Exception ) {
 					return new List<フォトズテーブル> ();
 				}
-				using ( SQLiteDataReader reader = command.ExecuteReader () ) {
+				using ( SQLiteDataReader reader = rd ) {
 					while ( reader.Read () ) {
 						System.Windows.Media.Color ci = System.Windows.Media.Color.FromArgb (
 							byte.Parse ( reader[ 4 ].ToString () ),
@@ -835,15 +838,15 @@ namespace VideoBar.Models
 						// at 3-6, month 7-8, day 9-10, hour 12-13, minute 14-15, second 16-17, and
 						// everything from offset 19 is read as the fraction. Characters at offsets
 						// 11 and 18 are skipped.
-						if ( str登録日時.Substring(0,3)=="str" ) {
+						if ( str登録日時.StartsWith("str") ) {
 							str登録日時 = (str登録日時.Substring(3,4)+"-"+str登録日時.Substring(7,2)+"-"+str登録日時.Substring(9,2)+
 								" "+str登録日時.Substring(12,2)+":"+str登録日時.Substring(14,2)+":"+str登録日時.Substring(16,2)+"."+ (string.Format("{0:000}", int.Parse( str登録日時.Substring(19) )) )) ;
 							list.Add ( new 登録日時 () { int行番号 = int行番号, str登録日時=str登録日時 } );
 						}
 						// This check runs on the value as it stands after the "str" branch. A
 						// rewritten value has '-' at offset 4, so it is never queued a second
-						// time. A value shorter than five characters throws here.
-						if ( str登録日時.Substring(4, 1) =="/" ) {
+						// time. A value shorter than five characters is left as it is.
+						if ( str登録日時.Length > 4 && str登録日時.Substring(4, 1) =="/" ) {
 							// For a value with '/' at offset 4 the date parts sit at 0-3, 5-6 and
 							// 8-9, the time parts at 11-12, 14-15 and 17-18, and the fraction
 							// starts at 20. For example, "2018/07/18 09:05:03.7" becomes

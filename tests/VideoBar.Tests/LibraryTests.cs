@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using VideoBar.Models;
 using Xunit;
 
@@ -20,7 +22,7 @@ namespace VideoBar.Tests
 
         static 一行の要素 Row(string path, int heart = 0)
         {
-            return new 一行の要素 { FilePath = path, FileName = System.IO.Path.GetFileNameWithoutExtension(path), メモ = "", お気に入り度 = heart, 再生時間時間表記文字 = "【00:00:05】" };
+            return new 一行の要素 { FilePath = path, FileName = Path.GetFileNameWithoutExtension(path), メモ = "", お気に入り度 = heart, 再生時間時間表記文字 = "【00:00:05】" };
         }
 
         [Fact]
@@ -66,6 +68,18 @@ namespace VideoBar.Tests
         }
 
         [Fact]
+        public async Task Length_is_read_from_a_clip_whose_ffprobe_report_overflows_the_error_pipe()
+        {
+            string meta = Path.Combine(TestEnv.Folder, "tags.txt"), tagged = Path.Combine(TestEnv.Folder, "tagged.mkv");
+            File.WriteAllText(meta, ";FFMETADATA1\n" + string.Concat(Enumerable.Range(0, 400).Select(i => "k" + i + "=" + new string('x', 250) + "\n")));
+            TestEnv.Run("ffmpeg", "-loglevel error -f lavfi -i testsrc=duration=1:size=64x48:rate=5 -i \"" + meta + "\" -map_metadata 1 \"" + tagged + "\"");
+
+            var length = Task.Run(() => Open().再生時間表記文字を追加する(Row(tagged)));
+            Assert.Same(length, await Task.WhenAny(length, Task.Delay(TimeSpan.FromSeconds(30))));
+            Assert.Equal("【00:00:01】", await length);
+        }
+
+        [Fact]
         public void Keyword_and_parent_folder_playlists_save_in_grid_order_and_drop_files()
         {
             var db = Open();
@@ -76,11 +90,13 @@ namespace VideoBar.Tests
             Assert.Equal(1, list[0].ハート);
 
             db.データグリッドの保存キーワード(new ObservableCollection<一行の要素> { Row("/v/k/a.mp4") }, "夏's");
+            Assert.Throws<NullReferenceException>(() => db.データグリッドの保存キーワード(new ObservableCollection<一行の要素> { Row("/v/k/c.mp4"), Row(null) }, "夏's"));
             Assert.Equal("/v/k/a.mp4", db.キーワードフォルダの検索結果("夏's").Single().ファイルパス);
             db.キーワードプレイリストからファイルの削除("夏's", "/v/k/a.mp4");
             Assert.Empty(db.キーワードフォルダの検索結果("夏's"));
 
             db.データグリッドの保存親フォルダ(new ObservableCollection<一行の要素> { Row("/v/p/a.mp4"), Row("/v/p/b.mp4") }, "/v/p");
+            Assert.Throws<NullReferenceException>(() => db.データグリッドの保存親フォルダ(new ObservableCollection<一行の要素> { Row("/v/p/c.mp4"), Row(null) }, "/v/p"));
             db.親フォルダプレイリストからファイルの削除("/v/p", "/v/p/a.mp4");
             var rows = TestEnv.Sql(TestEnv.Db(@"UsakoDX_Video_Library\TalbeDex_Video_Library.db"),
                 "select FilePath, OrderNumber from folder_order_data where ParentFolder = @p0", "/v/p");
@@ -101,6 +117,7 @@ namespace VideoBar.Tests
             Assert.Contains(db.カスタムの全文(), x => x.マイフォルダID == "C1" && x.ファイルパス == "/v/c/a.mp4" && x.ハート == 1);
 
             db.データグリッドの保存カスタム(new ObservableCollection<一行の要素> { Row("/v/c/a.mp4"), Row("/v/c/b.mp4") }, "C1", "お気に入り");
+            Assert.Throws<NullReferenceException>(() => db.データグリッドの保存カスタム(new ObservableCollection<一行の要素> { Row(null) }, "C1", "お気に入り"));
             Assert.Equal(new[] { 1, 2 }, db.カスタムの検索結果("C1").Select(x => x.順番));
             db.マイプレイリストの削除(Row("/v/c/a.mp4"), "C1");
             Assert.Equal("/v/c/b.mp4", db.カスタムの検索結果("C1").Single().ファイルパス);

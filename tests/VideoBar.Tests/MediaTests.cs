@@ -34,6 +34,19 @@ namespace VideoBar.Tests
         }
 
         [Fact]
+        public void Seek_times_and_frame_rates_reach_ffmpeg_with_a_decimal_point_in_any_culture()
+        {
+            var ex = new ImageExtractor();
+            string dir = Directory.CreateDirectory(Path.Combine(TestEnv.Folder, "comma")).FullName;
+            TestEnv.Comma(() =>
+            {
+                using (var img = ex.ExtractImageByPipe(TestEnv.Clip, TimeSpan.FromSeconds(1.5))) Assert.Equal(180, img.Height);
+                ex.ExtractImagesByOptionR(TestEnv.Clip, dir + "/h_", TimeSpan.FromSeconds(2));
+            });
+            Assert.NotEmpty(Directory.GetFiles(dir, "h_*.jpg"));
+        }
+
+        [Fact]
         public async Task A_missing_movie_has_no_length_and_gives_no_frames()
         {
             var ex = new ImageExtractor();

@@ -55,6 +55,7 @@ namespace VideoBar.Tests
             {
                 Photo(21, 0, 0, "/pd/a.jpg"), Photo(21, 0, 1, "/pd/b.jpg"), Photo(21, 0, 2, "/pd/c.jpg"),
                 Photo(22, 0, 0, "/pd/d.jpg", "str20190405_123456.7"), Photo(22, 0, 1, "/pd/e.jpg", "2018/07/18 09:05:03.7"),
+                Photo(23, 0, 0, "/pd/f.jpg", ""),
             });
 
             p.アイテムの削除(21, "/pd/a.jpg");
@@ -67,6 +68,17 @@ namespace VideoBar.Tests
             Assert.Equal("2018-07-18 09:05:03.007", Rows("iPlaylistsNo = 22").Single()[5]);
             p.フォトズテーブルの全削除(21);
             p.フォトズテーブルの全削除(22);
+            p.フォトズテーブルの全削除(23);
+        }
+
+        [Fact]
+        public void A_fractional_length_is_stored_with_a_decimal_point_in_any_culture()
+        {
+            var p = new フォトズテーブル();
+            p.フォトズテーブルの作成();
+            TestEnv.Comma(() => p.アイテムの追加(new フォトズテーブル { I_PlaylistsNo = 31, S_Path = "/pc/a.mp4", R_PlayLength = 1.5 }));
+            Assert.Equal("1.5", TestEnv.Sql(Db, "select rPlayLength from TblPhotos where iPlaylistsNo = 31").Single()[0]);
+            p.フォトズテーブルの全削除(31);
         }
     }
 }

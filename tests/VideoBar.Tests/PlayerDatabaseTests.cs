@@ -64,6 +64,10 @@ namespace VideoBar.Tests
             new キーワードテーブル().キーワードの追加("/s/a.mp4", "a", "海 山");
             Assert.Equal((1, "海 山"), (db.ハートの数("/s/a.mp4"), db.メモの内容("/s/a.mp4")));
             Assert.Equal((0, ""), (db.ハートの数("/s/none.mp4"), db.メモの内容("/s/none.mp4")));
+
+            new フォトズテーブル().アイテムの追加(new フォトズテーブル { S_Path = "/s/b.mp4", S_RegisterDateTime = "2020-01-01 00:00:00.000" });
+            db.DB更新Photos(4, "2020-01-01 00:00:00.000");
+            Assert.Equal("4", TestEnv.Sql(Db, "select iTargetDB from TblPhotos where tPath = '/s/b.mp4'").Single()[0]);
         }
 
         [Fact]

@@ -56,13 +56,24 @@ namespace VideoBar.Tests
                 new プレイリスツテーブル { I_PlaylistsNo = 5, S_RegisterDateTime = "str20190405_123456.7" },
                 new プレイリスツテーブル { I_PlaylistsNo = 5, S_RegisterDateTime = "2018/07/18 09:05:03.78" },
                 new プレイリスツテーブル { I_PlaylistsNo = 5, S_RegisterDateTime = "2020-01-02 03:04:05.006" },
+                new プレイリスツテーブル { I_PlaylistsNo = 5, S_RegisterDateTime = "" },
             });
 
             t.登録日時の表現を統一する();
 
-            Assert.Equal(new[] { "2019-04-05 12:34:56.007", "2018-07-18 09:05:03.078", "2020-01-02 03:04:05.006" },
+            Assert.Equal(new[] { "2019-04-05 12:34:56.007", "2018-07-18 09:05:03.078", "2020-01-02 03:04:05.006", "" },
                 Rows("iPlaylistsNo = 5").Select(r => r[3]));
             t.プレイリスツテーブルの全削除(5);
+        }
+
+        [Fact]
+        public void A_fractional_length_is_stored_with_a_decimal_point_in_any_culture()
+        {
+            var t = new プレイリスツテーブル();
+            t.プレイリスツテーブルの作成();
+            TestEnv.Comma(() => t.アイテムの追加(new List<プレイリスツテーブル> { new プレイリスツテーブル { I_PlaylistsNo = 6, R_PlayLength = 1.5 } }));
+            Assert.Equal("1.5", TestEnv.Sql(Db, "select rPlayLength from TblPlaylists where iPlaylistsNo = 6").Single()[0]);
+            t.プレイリスツテーブルの全削除(6);
         }
 
         [Fact]

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data.SQLite;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Runtime.CompilerServices;
 
@@ -56,6 +57,15 @@ namespace VideoBar.Tests
             return rows;
         }
 
+        /// <summary>Runs the action with a comma as the decimal separator, as on a German system.</summary>
+        public static void Comma(Action action)
+        {
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try { action(); }
+            finally { CultureInfo.CurrentCulture = culture; }
+        }
+
         static string Which(string tool)
         {
             foreach (var dir in Environment.GetEnvironmentVariable("PATH").Split(':'))
@@ -63,7 +73,7 @@ namespace VideoBar.Tests
             throw new FileNotFoundException(tool + " is not on PATH");
         }
 
-        static void Run(string file, string args)
+        public static void Run(string file, string args)
         {
             using var p = Process.Start(new ProcessStartInfo(file, args) { UseShellExecute = false });
             p.WaitForExit();
