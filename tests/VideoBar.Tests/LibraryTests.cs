@@ -22,7 +22,7 @@ namespace VideoBar.Tests
 
         static 一行の要素 Row(string path, int heart = 0)
         {
-            return new 一行の要素 { FilePath = path, FileName = Path.GetFileNameWithoutExtension(path), メモ = "", お気に入り度 = heart, 再生時間時間表記文字 = "【00:00:05】" };
+            return new 一行の要素 { FilePath = path, FileName = System.IO.Path.GetFileNameWithoutExtension(path), メモ = "", お気に入り度 = heart, 再生時間時間表記文字 = "【00:00:05】" };
         }
 
         [Fact]
