@@ -49,11 +49,10 @@ namespace VideoBar
             lsbLSB.Visibility = Visibility.Collapsed;
             var 選択行 = lsbLSB.SelectedItem as 検索候補表示行;
             if (選択行 == null) return;
-            string p = 選択行.検索候補表示パス;
             try
             {
                 // Opens the path with its associated program; any failure is ignored.
-                Process.Start(p);
+                Process.Start(選択行.検索候補表示パス);
             }
             catch { };
         }

@@ -34,7 +34,7 @@ namespace VideoBar.Models
         /// </summary>
         BitmapImage ハートの絵を返す(int iHeart)
         {
-            BitmapImage bmpHeart = new BitmapImage();
+            BitmapImage bmpHeart;
             switch (iHeart)
             {
                 case -1:

@@ -54,7 +54,7 @@ namespace VideoBar.Models {
         /// <param name="文字列">元々のObject型の文字列</param>
         /// <returns></returns>
         private string DB文字だけさ(string 文字列) {
-            return (("\"" + 文字列 + "\" "));
+            return ("\"" + 文字列 + "\" ");
         }
 
         /// <summary>
@@ -63,20 +63,18 @@ namespace VideoBar.Models {
         /// <param name="h_今の再生項目">今の再生項目</param>
         /// <returns></returns>
         public bool IsExists(string h_今の再生項目) {
-            string s_今の再生項目 = h_今の再生項目;
-            string s_FilePath = db_file_GP;
             int 取り出し数 = 0;
 
             string strSql = 集計クエリ();
 
             // SQLite接続文字の作成
             SQLiteConnectionStringBuilder strCon = new SQLiteConnectionStringBuilder();
-            strCon.DataSource = s_FilePath;
+            strCon.DataSource = db_file_GP;
 
             using (SQLiteConnection cnn = new SQLiteConnection(strCon.ToString())) {
                 cnn.Open();
                 using (SQLiteCommand cmd = new SQLiteCommand(strSql, cnn)) {
-                    cmd.Parameters.AddWithValue("@Path", s_今の再生項目);
+                    cmd.Parameters.AddWithValue("@Path", h_今の再生項目);
 
                     SQLiteDataReader sd = cmd.ExecuteReader();
                     while (sd.Read()) {
@@ -119,21 +117,19 @@ namespace VideoBar.Models {
         /// <param name="h_今の再生項目"></param>
         /// <returns></returns>
         public DBレジューム各項目 GetDBレジューム各項目(string h_今の再生項目) {
-            string s_今の再生項目 = h_今の再生項目;
-            string s_FilePath = db_file_GP;
             var drk = new DBレジューム各項目();
 
-            if (IsExists(s_今の再生項目)) {
+            if (IsExists(h_今の再生項目)) {
                 string strSql = パスの選択クエリ();
 
                 // SQLite接続文字の作成
                 SQLiteConnectionStringBuilder strCon = new SQLiteConnectionStringBuilder();
-                strCon.DataSource = s_FilePath;
+                strCon.DataSource = db_file_GP;
 
                 using (SQLiteConnection cnn = new SQLiteConnection(strCon.ToString())) {
                     cnn.Open();
                     using (SQLiteCommand cmd = new SQLiteCommand(strSql, cnn)) {
-                        cmd.Parameters.AddWithValue("@Path", s_今の再生項目);
+                        cmd.Parameters.AddWithValue("@Path", h_今の再生項目);
                         try {
                             // If several rows share the path, the last one read wins.
                             SQLiteDataReader sd = cmd.ExecuteReader();
@@ -148,14 +144,14 @@ namespace VideoBar.Models {
                         catch{
                             // When parsing fails partway through, fields already read from the row
                             // stay set. Only Path is reset.
-                            drk.Path = s_今の再生項目;
+                            drk.Path = h_今の再生項目;
                         }
                     }
                     cnn.Close();
                 }
             }
             else {
-                drk.Path = s_今の再生項目;
+                drk.Path = h_今の再生項目;
             }
             return drk;
         }
@@ -217,7 +213,6 @@ namespace VideoBar.Models {
         /// </summary>
         /// <param name="h_drk"></param>
         private void DBデータ追加または更新(DBレジューム各項目 h_drk) {
-            string s_FilePath = db_file_GP;
 
             string selS = 対象パスのレコードがあるかのクエリ();     // 対象パスのレコードがあるかのクエリ
             string upS = 更新クエリ();                           // 更新クエリ
@@ -227,7 +222,7 @@ namespace VideoBar.Models {
             int レジュームレコード数 = 0;
 
 
-            SQLiteConnectionStringBuilder strCon = new SQLiteConnectionStringBuilder() { DataSource = s_FilePath };
+            SQLiteConnectionStringBuilder strCon = new SQLiteConnectionStringBuilder() { DataSource = db_file_GP };
             using (SQLiteConnection cnn = new SQLiteConnection(strCon.ToString())) {
                 cnn.Open();
                 using (SQLiteCommand cmd = new SQLiteCommand(selS, cnn)) {
@@ -244,7 +239,7 @@ namespace VideoBar.Models {
             }
 
             strCon.Clear();
-            strCon = new SQLiteConnectionStringBuilder() { DataSource = s_FilePath };
+            strCon = new SQLiteConnectionStringBuilder() { DataSource = db_file_GP };
             using (SQLiteConnection cnn = new SQLiteConnection(strCon.ToString())) {
 
                 cnn.Open();
@@ -289,11 +284,10 @@ namespace VideoBar.Models {
         /// </summary>
         /// <param name="h_今の再生項目"></param>
         public void DB削除(string h_今の再生項目) {
-            string s_FilePath = db_file_GP;
             string deS = 削除レジュームデータクエリ();
 
             SQLiteConnectionStringBuilder strCon = new SQLiteConnectionStringBuilder();
-            strCon.DataSource = s_FilePath;
+            strCon.DataSource = db_file_GP;
 
             using (SQLiteConnection cnn = new SQLiteConnection(strCon.ToString())) {
                 cnn.Open();
@@ -334,13 +328,12 @@ namespace VideoBar.Models {
         /// </summary>
         public void リンク切れの削除() {
             var リンク切れリスト = new List<string>();
-            string s_FilePath = db_file_GP;
             var drk = new DBレジューム各項目();
             string strSql = 選択クエリ();
 
             // SQLite接続文字の作成
             SQLiteConnectionStringBuilder strCon = new SQLiteConnectionStringBuilder();
-            strCon.DataSource = s_FilePath;
+            strCon.DataSource = db_file_GP;
 
             using (SQLiteConnection cnn = new SQLiteConnection(strCon.ToString())) {
                 cnn.Open();

@@ -24,14 +24,12 @@ namespace VideoBar.Models
     //--------------------------------------------------
     public void DBテーブル作成()
     {
-      string db_folder = db_folder_GP;
-      string db_file = db_file_GP;
 
       // The folder is created first because SQLite can create a missing database file but not a
       // missing directory.
-      if(Directory.Exists(db_folder) == false)
+      if(Directory.Exists(db_folder_GP) == false)
       {
-        Directory.CreateDirectory(db_folder);
+        Directory.CreateDirectory(db_folder_GP);
       }
 
       string strSqlx =
@@ -41,7 +39,7 @@ namespace VideoBar.Models
 
       SQLiteConnectionStringBuilder scsb = new SQLiteConnectionStringBuilder
       {
-        DataSource = db_file,
+        DataSource = db_file_GP,
       };
 
       using(SQLiteConnection cnn = new SQLiteConnection(scsb.ToString()))
@@ -86,7 +84,6 @@ namespace VideoBar.Models
     //--------------------------------------------------
     public DB項目 GetDB各項目()
     {
-      string db_file = db_file_GP;
 
       var db項目 = new DB項目();
       string strSqlTxt = 選択クエリ();
@@ -95,7 +92,7 @@ namespace VideoBar.Models
 
       SQLiteConnectionStringBuilder scsb = new SQLiteConnectionStringBuilder
       {
-        DataSource = db_file
+        DataSource = db_file_GP
       };
 
       using(SQLiteConnection cnn = new SQLiteConnection(scsb.ToString()))
@@ -129,7 +126,6 @@ namespace VideoBar.Models
     //--------------------------------------------------
     public void DB更新Photos(int iTargetDB, string s_RegisterDateTime)
     {
-      string db_file = db_file_GP;
 
       // The date-time text is passed as a parameter, so any registration text matches as it stands.
       string strSqlx = "UPDATE TblPhotos  SET iTargetDB = " + iTargetDB.ToString() + " WHERE tRegisterDateTime = @registerDateTime;";
@@ -138,7 +134,7 @@ namespace VideoBar.Models
 
       SQLiteConnectionStringBuilder scsb = new SQLiteConnectionStringBuilder
       {
-        DataSource = db_file
+        DataSource = db_file_GP
       };
 
       using(SQLiteConnection cnn = new SQLiteConnection(scsb.ToString()))
@@ -196,7 +192,6 @@ namespace VideoBar.Models
     //--------------------------------------------------
     private void DBデータ追加または更新(表示項目 hk)
     {
-      string db_file = db_file_GP;
 
       string strSqlQ削除 = 削除クエリ();
       string strSqlQ追加 = 追加クエリ(hk);
@@ -205,7 +200,7 @@ namespace VideoBar.Models
 
       SQLiteConnectionStringBuilder scsb = new SQLiteConnectionStringBuilder
       {
-        DataSource = db_file
+        DataSource = db_file_GP
       };
 
       using(SQLiteConnection cnn = new SQLiteConnection(scsb.ToString()))

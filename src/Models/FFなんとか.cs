@@ -45,13 +45,11 @@ namespace VideoBar.Models
 
     private double Get再生時間(string h_filePath)
     {
-      //動画ファイル名
-      string filename = h_filePath;
       // -1 stays the result if ffprobe cannot be started or its output fails to parse.
       double dur = -1d;
 
       //ffprobeに渡す引数
-      string argv = string.Format("-hide_banner -show_entries format=duration \"{0}\"", filename);
+      string argv = string.Format("-hide_banner -show_entries format=duration \"{0}\"", h_filePath);
 
       try
       {
@@ -91,7 +89,6 @@ namespace VideoBar.Models
         }
 
         p.Dispose();
-        p = null;
 
         // When Cut finds no duration it returns "0", so the parsed length is 0; a value such as
         // "N/A" makes Parse throw, and -1 is returned. ffprobe always writes a decimal point.

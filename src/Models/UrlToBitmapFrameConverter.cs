@@ -28,7 +28,7 @@ namespace VideoBar.Models
             // frame.
             if (ファイル判別.Is_Image(url))
             {
-                var ii = new BitmapImage(new Uri(url.ToString()));
+                var ii = new BitmapImage(new Uri(url));
                 ii.Freeze();
                 return ii;
             }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data.SQLite;
 using System.Linq;
-using VideoBar.Models;
 
 namespace VideoBar.Models
 {
@@ -187,9 +186,9 @@ namespace VideoBar.Models
                             command.Parameters.AddWithValue("@tKeyword", v.S_Keyword ?? "");
                             command.Parameters.AddWithValue("@tKeyword2", v.S_Keyword2 ?? "");
                             command.Parameters.AddWithValue("@tPlayLength", v.S_PlayLength ?? "");
-                            command.Parameters.AddWithValue("@rPlayLength", (double)v.R_PlayLength);
+                            command.Parameters.AddWithValue("@rPlayLength", v.R_PlayLength);
                             command.Parameters.AddWithValue("@tPlayStage", v.S_PlayStage ?? "");
-                            command.Parameters.AddWithValue("@rPlayStage", (double)v.R_PlayStage);
+                            command.Parameters.AddWithValue("@rPlayStage", v.R_PlayStage);
                             command.Parameters.AddWithValue("@iHeart", v.I_Heart);
                             command.Parameters.AddWithValue("@iColorA", v.I_ColorA);
                             command.Parameters.AddWithValue("@iColorR", v.I_ColorR);
@@ -199,8 +198,8 @@ namespace VideoBar.Models
                             command.Parameters.AddWithValue("@iPlayCount", v.I_PlayCount);
                             command.Parameters.AddWithValue("@iSoundVolume", v.I_SoundVolume);
                             command.Parameters.AddWithValue("@iEQNumber", v.I_EQNumber);
-                            command.Parameters.AddWithValue("@rReserve", (double)v.R_Reserve);
-                            command.Parameters.AddWithValue("@rReserve2", (double)v.R_Reserve2);
+                            command.Parameters.AddWithValue("@rReserve", v.R_Reserve);
+                            command.Parameters.AddWithValue("@rReserve2", v.R_Reserve2);
                             command.Parameters.AddWithValue("@iReserve", v.I_Reserve);
                             command.Parameters.AddWithValue("@iReserve2", v.I_Reserve2);
                             command.Parameters.AddWithValue("@tReserve", v.S_Reserve ?? "");
@@ -302,11 +301,6 @@ namespace VideoBar.Models
         /// </summary>
         public void キーワードの追加(string フルパス, string エイリアス, string キーワード)
         {
-            var プレイリスト = new プレイリスツテーブル();
-            プレイリスト.S_Path = フルパス;
-            プレイリスト.S_Alias = エイリアス;
-            プレイリスト.S_Keyword = キーワード;
-
             this.キーワードテーブルの削除(フルパス);
 
             if (キーワード == "") { return; }
@@ -345,9 +339,9 @@ namespace VideoBar.Models
                         command.Parameters.AddWithValue("@tKeyword", プレイリスト.S_Keyword ?? "");
                         command.Parameters.AddWithValue("@tKeyword2", プレイリスト.S_Keyword2 ?? "");
                         command.Parameters.AddWithValue("@tPlayLength", プレイリスト.S_PlayLength ?? "");
-                        command.Parameters.AddWithValue("@rPlayLength", (double)プレイリスト.R_PlayLength);
+                        command.Parameters.AddWithValue("@rPlayLength", プレイリスト.R_PlayLength);
                         command.Parameters.AddWithValue("@tPlayStage", プレイリスト.S_PlayStage ?? "");
-                        command.Parameters.AddWithValue("@rPlayStage", (double)プレイリスト.R_PlayStage);
+                        command.Parameters.AddWithValue("@rPlayStage", プレイリスト.R_PlayStage);
                         command.Parameters.AddWithValue("@iHeart", プレイリスト.I_Heart);
                         command.Parameters.AddWithValue("@iColorA", プレイリスト.I_ColorA);
                         command.Parameters.AddWithValue("@iColorR", プレイリスト.I_ColorR);
@@ -357,8 +351,8 @@ namespace VideoBar.Models
                         command.Parameters.AddWithValue("@iPlayCount", プレイリスト.I_PlayCount);
                         command.Parameters.AddWithValue("@iSoundVolume", プレイリスト.I_SoundVolume);
                         command.Parameters.AddWithValue("@iEQNumber", プレイリスト.I_EQNumber);
-                        command.Parameters.AddWithValue("@rReserve", (double)プレイリスト.R_Reserve);
-                        command.Parameters.AddWithValue("@rReserve2", (double)プレイリスト.R_Reserve2);
+                        command.Parameters.AddWithValue("@rReserve", プレイリスト.R_Reserve);
+                        command.Parameters.AddWithValue("@rReserve2", プレイリスト.R_Reserve2);
                         command.Parameters.AddWithValue("@iReserve", プレイリスト.I_Reserve);
                         command.Parameters.AddWithValue("@iReserve2", プレイリスト.I_Reserve2);
                         command.Parameters.AddWithValue("@tReserve", プレイリスト.S_Reserve ?? "");

@@ -243,7 +243,7 @@ namespace VideoBar.Models
         /// </summary>
         private static BitmapImage ハートの絵を返す(int iHeart)
         {
-            BitmapImage ssg = new BitmapImage();
+            BitmapImage ssg;
 
             switch (iHeart)
             {

@@ -66,7 +66,7 @@ namespace VideoBar.Models
 		#region ハートの絵取得 --------------------------
 		BitmapImage ハートの絵を返す(int iHeart)
 		{
-			BitmapImage bmp = new BitmapImage();
+			BitmapImage bmp;
 			// -1 gives a black heart, 1 a red heart, and 0 or any other value the transparent
 			// icon.
 			switch (iHeart)

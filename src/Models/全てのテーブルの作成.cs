@@ -104,7 +104,7 @@ tReserve2          TEXT)";
             using (var cmd = cnn.CreateCommand())
             {
                 cnn.Open();
-                if ((Is_table(db_file, "TblPlaylists")))
+                if (Is_table(db_file, "TblPlaylists"))
                 {
                     cnn.Close(); return;
                 }
@@ -152,12 +152,10 @@ tReserve2          TEXT)";
 
         public void SettingsのDBテーブル作成()
         {
-            string folder = db_folder_GP;
-            string filePath = db_file_GP;
 
-            if (Directory.Exists(folder) == false)
+            if (Directory.Exists(db_folder_GP) == false)
             {
-                Directory.CreateDirectory(folder);
+                Directory.CreateDirectory(db_folder_GP);
             }
 
             // Has no IF NOT EXISTS clause. On an existing file the create throws, and the catch
@@ -165,7 +163,7 @@ tReserve2          TEXT)";
             string createTable = "create table TblSettings (Volume INTEGER,Background INTEGER);";
 
             SQLiteConnectionStringBuilder sb = new SQLiteConnectionStringBuilder();
-            sb.DataSource = filePath;
+            sb.DataSource = db_file_GP;
             using (var cnn = new SQLiteConnection(sb.ToString()))
             {
                 cnn.Open();
@@ -189,19 +187,17 @@ tReserve2          TEXT)";
 
         public void ResumeのDBテーブル作成()
         {
-            string folder = db_folder_GP;
-            string filePath = db_file_GP;
 
-            if (Directory.Exists(folder) == false)
+            if (Directory.Exists(db_folder_GP) == false)
             {
-                Directory.CreateDirectory(folder);
+                Directory.CreateDirectory(db_folder_GP);
             }
 
             // Path is the primary key, so TblResume holds at most one row per file path.
             string createTable = "create table TblResume (Path TEXT PRIMARY KEY,Position REAL,A REAL,B REAL);";
 
             SQLiteConnectionStringBuilder sb = new SQLiteConnectionStringBuilder();
-            sb.DataSource = filePath;
+            sb.DataSource = db_file_GP;
             using (var cnn = new SQLiteConnection(sb.ToString()))
             {
                 cnn.Open();
@@ -289,12 +285,11 @@ tReserve2          TEXT)";
         /// </summary>
         private void DBデータ追加または更新(表示項目 hk)
         {
-            string filePath = db_file_GP;
             string insertQuery = 追加クエリ(hk);
             string deleteQuery = 削除クエリ();
 
             SQLiteConnectionStringBuilder sb = new SQLiteConnectionStringBuilder();
-            sb.DataSource = filePath;
+            sb.DataSource = db_file_GP;
 
             using (SQLiteConnection cnn = new SQLiteConnection(sb.ToString()))
             {

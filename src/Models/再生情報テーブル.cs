@@ -69,36 +69,36 @@ namespace VideoBar.Models
                             // Reads by ordinal, so these indexes depend on the column order of the
                             // create table statement. 整数 and 実数 parse the text form, which means a
                             // NULL in a numeric column would make the parse throw.
-                            rk.I_TargetDB = this.整数(reader, (0));
-                            rk.I_PlaylistsNo = this.整数(reader, (1));
-                            rk.S_RegisterDateTime = this.文字(reader, (2));
-                            rk.I_Order = this.整数(reader, (3));
-                            rk.S_Path = this.文字(reader, (4));
-                            rk.S_ParentName = this.文字(reader, (5));
-                            rk.S_Name = this.文字(reader, (6));
-                            rk.S_Alias = this.文字(reader, (7));
-                            rk.S_Keyword = this.文字(reader, (8));
-                            rk.S_Keyword2 = this.文字(reader, (9));
-                            rk.S_PlayLength = this.文字(reader, (10));
-                            rk.R_PlayLength = this.実数(reader, (11));
-                            rk.S_PlayStage = this.文字(reader, (12));
-                            rk.R_PlayStage = this.実数(reader, (13));
-                            rk.I_Heart = this.整数(reader, (14));
-                            rk.I_ColorA = this.整数(reader, (15));
-                            rk.I_ColorR = this.整数(reader, (16));
-                            rk.I_ColorG = this.整数(reader, (17));
-                            rk.I_ColorB = this.整数(reader, (18));
-                            rk.S_PlayDateTime = this.文字(reader, (19));
+                            rk.I_TargetDB = this.整数(reader, 0);
+                            rk.I_PlaylistsNo = this.整数(reader, 1);
+                            rk.S_RegisterDateTime = this.文字(reader, 2);
+                            rk.I_Order = this.整数(reader, 3);
+                            rk.S_Path = this.文字(reader, 4);
+                            rk.S_ParentName = this.文字(reader, 5);
+                            rk.S_Name = this.文字(reader, 6);
+                            rk.S_Alias = this.文字(reader, 7);
+                            rk.S_Keyword = this.文字(reader, 8);
+                            rk.S_Keyword2 = this.文字(reader, 9);
+                            rk.S_PlayLength = this.文字(reader, 10);
+                            rk.R_PlayLength = this.実数(reader, 11);
+                            rk.S_PlayStage = this.文字(reader, 12);
+                            rk.R_PlayStage = this.実数(reader, 13);
+                            rk.I_Heart = this.整数(reader, 14);
+                            rk.I_ColorA = this.整数(reader, 15);
+                            rk.I_ColorR = this.整数(reader, 16);
+                            rk.I_ColorG = this.整数(reader, 17);
+                            rk.I_ColorB = this.整数(reader, 18);
+                            rk.S_PlayDateTime = this.文字(reader, 19);
 
-                            rk.I_PlayCount = this.整数(reader, (20));
-                            rk.I_SoundVolume = this.整数(reader, (21));
-                            rk.I_EQNumber = this.整数(reader, (22));
-                            rk.R_Reserve = this.実数(reader, (23));
-                            rk.R_Reserve2 = this.実数(reader, (24));
-                            rk.I_Reserve = this.整数(reader, (25));
-                            rk.I_Reserve2 = this.整数(reader, (26));
-                            rk.S_Reserve = this.文字(reader, (27));
-                            rk.S_Reserve2 = this.文字(reader, (28));
+                            rk.I_PlayCount = this.整数(reader, 20);
+                            rk.I_SoundVolume = this.整数(reader, 21);
+                            rk.I_EQNumber = this.整数(reader, 22);
+                            rk.R_Reserve = this.実数(reader, 23);
+                            rk.R_Reserve2 = this.実数(reader, 24);
+                            rk.I_Reserve = this.整数(reader, 25);
+                            rk.I_Reserve2 = this.整数(reader, 26);
+                            rk.S_Reserve = this.文字(reader, 27);
+                            rk.S_Reserve2 = this.文字(reader, 28);
 
                             form.Add(rk);
                         }
@@ -125,36 +125,36 @@ namespace VideoBar.Models
                         {
                             再生情報テーブル rk = new 再生情報テーブル();
 
-                            rk.I_TargetDB = this.整数(reader, (0));
-                            rk.I_PlaylistsNo = this.整数(reader, (1));
-                            rk.S_RegisterDateTime = this.文字(reader, (2));
-                            rk.I_Order = this.整数(reader, (3));
-                            rk.S_Path = this.文字(reader, (4));
-                            rk.S_ParentName = this.文字(reader, (5));
-                            rk.S_Name = this.文字(reader, (6));
-                            rk.S_Alias = this.文字(reader, (7));
-                            rk.S_Keyword = this.文字(reader, (8));
-                            rk.S_Keyword2 = this.文字(reader, (9));
-                            rk.S_PlayLength = this.文字(reader, (10));
-                            rk.R_PlayLength = this.実数(reader, (11));
-                            rk.S_PlayStage = this.文字(reader, (12));
-                            rk.R_PlayStage = this.実数(reader, (13));
-                            rk.I_Heart = this.整数(reader, (14));
-                            rk.I_ColorA = this.整数(reader, (15));
-                            rk.I_ColorR = this.整数(reader, (16));
-                            rk.I_ColorG = this.整数(reader, (17));
-                            rk.I_ColorB = this.整数(reader, (18));
-                            rk.S_PlayDateTime = this.文字(reader, (19));
+                            rk.I_TargetDB = this.整数(reader, 0);
+                            rk.I_PlaylistsNo = this.整数(reader, 1);
+                            rk.S_RegisterDateTime = this.文字(reader, 2);
+                            rk.I_Order = this.整数(reader, 3);
+                            rk.S_Path = this.文字(reader, 4);
+                            rk.S_ParentName = this.文字(reader, 5);
+                            rk.S_Name = this.文字(reader, 6);
+                            rk.S_Alias = this.文字(reader, 7);
+                            rk.S_Keyword = this.文字(reader, 8);
+                            rk.S_Keyword2 = this.文字(reader, 9);
+                            rk.S_PlayLength = this.文字(reader, 10);
+                            rk.R_PlayLength = this.実数(reader, 11);
+                            rk.S_PlayStage = this.文字(reader, 12);
+                            rk.R_PlayStage = this.実数(reader, 13);
+                            rk.I_Heart = this.整数(reader, 14);
+                            rk.I_ColorA = this.整数(reader, 15);
+                            rk.I_ColorR = this.整数(reader, 16);
+                            rk.I_ColorG = this.整数(reader, 17);
+                            rk.I_ColorB = this.整数(reader, 18);
+                            rk.S_PlayDateTime = this.文字(reader, 19);
 
-                            rk.I_PlayCount = this.整数(reader, (20));
-                            rk.I_SoundVolume = this.整数(reader, (21));
-                            rk.I_EQNumber = this.整数(reader, (22));
-                            rk.R_Reserve = this.実数(reader, (23));
-                            rk.R_Reserve2 = this.実数(reader, (24));
-                            rk.I_Reserve = this.整数(reader, (25));
-                            rk.I_Reserve2 = this.整数(reader, (26));
-                            rk.S_Reserve = this.文字(reader, (27));
-                            rk.S_Reserve2 = this.文字(reader, (28));
+                            rk.I_PlayCount = this.整数(reader, 20);
+                            rk.I_SoundVolume = this.整数(reader, 21);
+                            rk.I_EQNumber = this.整数(reader, 22);
+                            rk.R_Reserve = this.実数(reader, 23);
+                            rk.R_Reserve2 = this.実数(reader, 24);
+                            rk.I_Reserve = this.整数(reader, 25);
+                            rk.I_Reserve2 = this.整数(reader, 26);
+                            rk.S_Reserve = this.文字(reader, 27);
+                            rk.S_Reserve2 = this.文字(reader, 28);
 
                             form.Add(rk);
                         }
@@ -340,7 +340,7 @@ namespace VideoBar.Models
             using (var cmd = cnn.CreateCommand())
             {
                 cnn.Open();
-                if ((Is_table(db_file_GP, テーブル名)))
+                if (Is_table(db_file_GP, テーブル名))
                 {
                     cnn.Close(); return;
                 }

@@ -28,8 +28,7 @@ namespace VideoBar.Models
         /// </summary>
         public 検索候補表示行()
         {
-            string m_strSpecialFolderName = Environment.GetFolderPath(System.Environment.SpecialFolder.MyVideos);
-            検索対象フォルダ = m_strSpecialFolderName;
+            検索対象フォルダ = Environment.GetFolderPath(Environment.SpecialFolder.MyVideos);
         }
         public int CompareTo(検索候補表示行 obj)
         {
@@ -147,7 +146,6 @@ namespace VideoBar.Models
 
             List<string> MemoList = new List<string>();
 
-            IEnumerable<string> Alist = new List<string>();
             List<string> li = new List<string>();
             foreach (var x in R_fl)
             {
@@ -162,8 +160,7 @@ namespace VideoBar.Models
                     }
                 }
             }
-            Alist = MemoList.OrderBy(x => x).Distinct();      //重複なしソートで、ソートによっては速度遅い
-            li.AddRange(Alist);
+            li.AddRange(MemoList.OrderBy(x => x).Distinct());      //重複なしソートで、ソートによっては速度遅い
             Application.Current.Properties["MemoList"] = li;
             return li;
         }
