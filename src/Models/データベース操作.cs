@@ -17,7 +17,7 @@ namespace VideoBar.Models
 		/// </summary>
 		string db_folder = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\UsakoDX_Video_Library";
         private const string db_BGV = "TalbeDex_Video_Library";
-		string db_file = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\UsakoDX_Video_Library" + @"\" + "TalbeDex_Video_Library" + ".db";
+		string db_file = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\UsakoDX_Video_Library" + @"\" + db_BGV + ".db";
 
 		private readonly string playlists_table = "playlists_data";
 		private readonly string init_table = "init_data";

@@ -27,8 +27,8 @@ namespace VideoBar.Models
         /// The folder is not created here. The SQLite connection creates only the file, so the
         /// folder must already exist.
         /// </summary>
-        private readonly string db_folder_GP = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\GreatPlayer";
-        private readonly string db_file_GP = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\GreatPlayer\GreatPlayer.db";
+        private readonly string db_folder_GP = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\" + db_WMP;
+        private readonly string db_file_GP = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\" + db_WMP + @"\" + db_WMP + ".db";
 
 
         const string db_WMP = "GreatPlayer";

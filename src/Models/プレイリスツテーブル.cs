@@ -47,14 +47,14 @@ namespace VideoBar.Models
 		#region 新旧のDBのファイルパスについて
 		// 2018/07/18:ツリールート下のバージョンのDB
 		string items_table = "items_data";
-		string db_folderOld = GetFolderPath( SpecialFolder.ApplicationData ) + @"\T_BGV";// %APPDATA%
-		string db_fileOld = GetFolderPath( SpecialFolder.ApplicationData ) + @"\T_BGV\T_BGV.db";//
+		string db_folderOld = GetFolderPath( SpecialFolder.ApplicationData ) + @"\" + db_BGV;// %APPDATA%
+		string db_fileOld = GetFolderPath( SpecialFolder.ApplicationData ) + @"\" + db_BGV + @"\" + db_BGV + ".db";//
 
 		// 新しいフォルダ名に書き替え
-		readonly string db_folder = GetFolderPath(SpecialFolder.ApplicationData) + @"\GreatPlayer";
-		readonly string db_file = GetFolderPath(SpecialFolder.ApplicationData) + @"\GreatPlayer\GreatPlayer.db";
-		readonly string db_folder_GP = GetFolderPath(SpecialFolder.ApplicationData) + @"\GreatPlayer";
-		readonly string db_file_GP = GetFolderPath(SpecialFolder.ApplicationData) + @"\GreatPlayer\GreatPlayer.db";
+		readonly string db_folder = GetFolderPath(SpecialFolder.ApplicationData) + @"\" + db_WMP;
+		readonly string db_file = GetFolderPath(SpecialFolder.ApplicationData) + @"\" + db_WMP + @"\" + db_WMP + ".db";
+		readonly string db_folder_GP = GetFolderPath(SpecialFolder.ApplicationData) + @"\" + db_WMP;
+		readonly string db_file_GP = GetFolderPath(SpecialFolder.ApplicationData) + @"\" + db_WMP + @"\" + db_WMP + ".db";
 		#endregion
 		#endregion
 		#region コンストラクタ -------------------------------------

@@ -13,8 +13,8 @@ namespace VideoBar.Models
     /// </summary>
     public class 再生情報テーブル : 統合テーブル
     {
-        private readonly string db_folder_GP = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\GreatPlayer";
-        private readonly string db_file_GP = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\GreatPlayer\\GreatPlayer.db";
+        private readonly string db_folder_GP = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\" + db_GP;
+        private readonly string db_file_GP = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\" + db_GP + "\\" + db_GP + ".db";
 
         private const string テーブル名 = "TblPlayInfo";
 
