@@ -24,19 +24,19 @@ namespace VideoBar.Models {
         /// <summary>
         /// Double型の1のあとでカンマを付ける
         /// </summary>
-        /// <param name="文字列">元々のDouble型の文字列</param>
+        /// <param name="数値">元々のDouble型の文字列</param>
         /// <returns></returns>
-        private string DB実数カンマ(double 文字列) {
-            return (文字列 + ",");
+        private string DB実数カンマ(double 数値) {
+            return (数値 + ",");
         }
 
         /// <summary>
         ///  Int型の1のあとでカンマを付ける
         /// </summary>
-        /// <param name="文字列">元々のInt型の数字</param>
+        /// <param name="数値">元々のInt型の数字</param>
         /// <returns></returns>
-        private string DB整数カンマ(int 文字列) {
-            return (文字列 + ",");
+        private string DB整数カンマ(int 数値) {
+            return (数値 + ",");
         }
 
         /// <summary>

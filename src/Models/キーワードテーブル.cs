@@ -154,8 +154,8 @@ namespace VideoBar.Models
         private int 整数(SQLiteDataReader x, int num) { return int.Parse(x[num].ToString()); }
         private string 文字(SQLiteDataReader x, int num) { return x[num].ToString(); }
 
-        private string DB実数カンマ(double 文字列) { return 文字列.ToString() + ","; }
-        private string DB整数カンマ(int 文字列) { return 文字列.ToString() + ","; }
+        private string DB実数カンマ(double 数値) { return 数値.ToString() + ","; }
+        private string DB整数カンマ(int 数値) { return 数値.ToString() + ","; }
         private string DB文字カンマ(string 文字列) { return "\"" + 文字列 + "\","; }
         private string DB文字だけさ(string 文字列) { return "\"" + 文字列 + "\" "; }
 

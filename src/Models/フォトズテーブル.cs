@@ -405,8 +405,8 @@ namespace VideoBar.Models
         /// <summary>
         /// Writes the value with a decimal point whatever the current culture, as SQL needs.
         /// </summary>
-        private string DB実数カンマ(double 文字列) { return 文字列.ToString(CultureInfo.InvariantCulture) + ","; }
-        private string DB整数カンマ(int 文字列) { return 文字列.ToString() + ","; }
+        private string DB実数カンマ(double 数値) { return 数値.ToString(CultureInfo.InvariantCulture) + ","; }
+        private string DB整数カンマ(int 数値) { return 数値.ToString() + ","; }
         /// <summary>
         /// Wraps text in double quotes and doubles any quote inside it. For example, a"b becomes
         /// "a""b", and the trailing comma is added. A null value becomes "", because null?.Replace

@@ -33,8 +33,8 @@ namespace VideoBar.Models
 		string 文字(SQLiteDataReader x, int num) { return x[num].ToString(); }
 
 		// 書き込み用(つまり SQL 文)
-		string DB実数カンマ(double 文字列) { return 文字列.ToString(CultureInfo.InvariantCulture) + ","; }
-		string DB整数カンマ(int 文字列) { return 文字列.ToString() + ","; }
+		string DB実数カンマ(double 数値) { return 数値.ToString(CultureInfo.InvariantCulture) + ","; }
+		string DB整数カンマ(int 数値) { return 数値.ToString() + ","; }
 		/// <summary>
 		/// Null becomes an empty string, and single quotes are doubled so the text stays one SQL
 		/// literal. The "Comma" form ends with a comma for the next value; the last column uses the

@@ -12,20 +12,20 @@ namespace VideoBar.Models
     /// </summary>
     public class 全てのテーブルの作成
     {
-        private readonly string db_folder = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\GreatPlayer";
-        private readonly string db_file = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\GreatPlayer\\GreatPlayer.db";
+        private readonly string db_folder = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\" + db_GP;
+        private readonly string db_file = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\" + db_GP + "\\" + db_GP + ".db";
 
-        private readonly string db_folder_GP = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\GreatPlayer";
-        private readonly string db_file_GP = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\GreatPlayer\\GreatPlayer.db";
+        private readonly string db_folder_GP = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\" + db_GP;
+        private readonly string db_file_GP = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\" + db_GP + "\\" + db_GP + ".db";
 
-        private const string テーブル名0 = "TblPlayInfo";
+        private const string 再生情報テーブル名 = "TblPlayInfo";
 
         private const string db_GP = "GreatPlayer";
         private const string db_WMP = "GreatPlayer";
 
         private const string テーブル名 = "TblSettings";
-        private const string テーブル名2 = "TblResume";
-        private const string テーブル名3 = "TblPhotos";
+        private const string レジュームテーブル名 = "TblResume";
+        private const string フォトズテーブル名 = "TblPhotos";
 
         /// <summary>
         /// TblSettings goes first so its default row exists before the other tables are touched.
@@ -53,7 +53,7 @@ namespace VideoBar.Models
                 cnn.Open();
                 // Is_table opens its own second connection to the same file, so the check runs
                 // outside cnn.
-                if ((Is_table(db_file_GP, テーブル名0)))
+                if (Is_table(db_file_GP, 再生情報テーブル名))
                 {
                     cnn.Close(); return;
                 }
@@ -221,7 +221,7 @@ tReserve2          TEXT)";
             using (var cmd = cnn.CreateCommand())
             {
                 cnn.Open();
-                if ((Is_table(db_file_GP, テーブル名3)))
+                if (Is_table(db_file_GP, フォトズテーブル名))
                 {
                     cnn.Close(); return;
                 }

@@ -198,7 +198,7 @@ namespace VideoBar.Models
         /// </summary>
         public string Get日時(string フルパス)
         {
-            string Num = "";
+            string 日時 = "";
 
             if (Is_table(db_file_GP, テーブル名) == false) return "";
             using (var cnn = new SQLiteConnection("Data Source=" + db_file_GP))
@@ -211,12 +211,12 @@ namespace VideoBar.Models
                     using (var reader = cmd.ExecuteReader())
                         while (reader.Read())
                         {
-                            Num = reader[0].ToString();
+                            日時 = reader[0].ToString();
                         }
                 }
                 cnn.Close();
             }
-            return Num;
+            return 日時;
         }
 
         private bool Exist(string fullPath)
@@ -260,29 +260,27 @@ namespace VideoBar.Models
         /// </summary>
         private double 実数(SQLiteDataReader x, int num)
         {
-            double num00 = double.Parse(x[(num)].ToString());
-            return num00;
+            return double.Parse(x[num].ToString());
         }
 
         private int 整数(SQLiteDataReader x, int num)
         {
-            int iNum = int.Parse(x[(num)].ToString());
-            return iNum;
+            return int.Parse(x[num].ToString());
         }
 
         private string 文字(SQLiteDataReader x, int num)
         {
-            return x[(num)].ToString();
+            return x[num].ToString();
         }
 
-        private string DB実数カンマ(double 文字列)
+        private string DB実数カンマ(double 数値)
         {
-            return 文字列.ToString() + ",";
+            return 数値.ToString() + ",";
         }
 
-        private string DB整数カンマ(int 文字列)
+        private string DB整数カンマ(int 数値)
         {
-            return 文字列.ToString() + ",";
+            return 数値.ToString() + ",";
         }
 
         /// <summary>
